@@ -79,7 +79,7 @@ public static class Time
     public static float deltaTime;
 }
 
-public enum HideFlags { None, HideAndDontSave }
+public enum HideFlags { HideAndDontSave }
 
 public class Transform
 {
