@@ -34,14 +34,14 @@ Move("vault", () => player.vaulting = true);
 Console.WriteLine("Recoil, a burst from the AR, then a pistol shot:");
 Weapon ar = Gun("AR15", "AR");
 Weapon pistol = Gun("Pistol", "pistol");
-for (int frame = 0; frame < 60; frame++)
+for (int frame = 0; frame < 100; frame++)
 {
     if (frame is 0 or 6 or 12)
         ar.CameraRevolverAnimation();
-    if (frame == 40)
+    if (frame == 85)
         pistol.CameraRevolverAnimation();
     Frame();
-    if (frame % 4 == 0 || frame == 59)
+    if (frame % 5 == 0 || frame == 99)
         Console.WriteLine($"  frame {frame,2}: aim pitch {player.rotationX,6:F2} yaw {Signed(body.transform.eulerAngles.y),6:F2}, camera kick pitch {Signed(shake.transform.eulerAngles.x),6:F2} yaw {Signed(shake.transform.eulerAngles.y),6:F2}");
 }
 
