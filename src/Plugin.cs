@@ -19,7 +19,7 @@ public sealed class Plugin : BaseUnityPlugin
     public const string Version = "1.1.3";
 
     internal static ManualLogSource Log;
-    internal static Plugin I;
+    internal static Plugin Instance;
 
     internal static ConfigEntry<bool> NoTilt;        // the roll when you strafe, slide, slide along a wall or move the mouse sideways
     internal static ConfigEntry<bool> NoFallShake;   // landing, and the body dip after a long fall
@@ -33,7 +33,7 @@ public sealed class Plugin : BaseUnityPlugin
     /// </summary>
     void Awake()
     {
-        I = this;
+        Instance = this;
         Log = Logger;
 
         NoTilt = Config.Bind("Camera", "NoTilt", true,
