@@ -55,9 +55,9 @@ public sealed class Plugin : BaseUnityPlugin
         foreach (string m in new[] { "CameraRevolverAnimation", "AltCameraRevolverAnimation" })
         {
             // A method Weapon lacks is skipped, so that recoil animation keeps its camera kick.
-            MethodInfo Anim = AccessTools.Method(typeof(Weapon), m);
-            if (Anim != null)
-                h.Patch(Anim, prefix: new HarmonyMethod(typeof(Recoil), nameof(Recoil.Prefix)) { priority = Priority.Last });
+            MethodInfo anim = AccessTools.Method(typeof(Weapon), m);
+            if (anim != null)
+                h.Patch(anim, prefix: new HarmonyMethod(typeof(Recoil), nameof(Recoil.Prefix)) { priority = Priority.Last });
         }
 
         Log.LogInfo($"{Name} {Version} loaded. Brarafen was here.");
