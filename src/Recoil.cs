@@ -25,7 +25,7 @@ internal static class Recoil
     /// <summary>
     /// This is the duration used for the return before any shot has set it.
     /// </summary>
-    static float time = 0.1f;
+    static float duration = 0.1f;
 
     public static bool Prefix(Weapon __instance, MethodBase __originalMethod, bool __runOriginal)
     {
@@ -55,8 +55,8 @@ internal static class Recoil
         left += add;
         owed += add;
 
-        // The floor keeps the division by time in Tick away from zero.
-        time = Mathf.Max(0.01f, __instance.duration);
+        // The floor keeps the division by duration in Tick away from zero.
+        duration = Mathf.Max(0.01f, __instance.duration);
         // Returning false skips the camera animation, so the kick goes only into the aim.
         return false;
     }
@@ -98,7 +98,7 @@ internal static class Recoil
         if (left.sqrMagnitude > 1e-8f)
         {
             // The standard one, over the part put in here only so A and W and the mouse are all still free while it comes back.
-            float rate = 1f - Mathf.Exp(-Time.deltaTime * 3f / time);
+            float rate = 1f - Mathf.Exp(-Time.deltaTime * 3f / duration);
             Vector2 back = left * rate;
             left -= back;
             move += back;
